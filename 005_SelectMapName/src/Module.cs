@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Security;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,17 +13,17 @@ namespace SelectMapName
 		{
 			// Windows Forms expects a single-threaded apartment for its COM-based features, so the
 			// state is set before the form is created and the message loop starts.
-			Thread.CurrentThread.ApartmentState = ApartmentState.STA;
+			if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA) Thread.CurrentThread.ApartmentState = ApartmentState.STA;
 			// Blocks until the form closes; the return value follows.
 			Application.Run(new Form1());
 			return 0;
 		}
 
-		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+		[DllImport("gamefilesys")]
 		[SuppressUnmanagedCodeSecurity]
 		public static unsafe extern sbyte** GetGameFileList(sbyte* p0, sbyte* p1, bool p2, int* p3);
 
-		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+		[DllImport("gamefilesys")]
 		[SuppressUnmanagedCodeSecurity]
 		public static extern void InitGameFileSys();
 

@@ -11,7 +11,7 @@ namespace SelectMapName
 		private System.Windows.Forms.Button SelectFileButton;
 		private System.Windows.Forms.Button CancelFileButton;
 
-		static string MDKRegistry;
+		static string MDKRegistry = "SOFTWARE\\EA GAMES\\Medal of Honor Pacific Assault\\MDK\\1.0";
 		// Required designer variable.
 		private System.ComponentModel.Container components = null;
 
