@@ -617,6 +617,9 @@ namespace Launcher
 		private bool	CurModOK ()
 		{
 			RegistryKey MDKKey = Registry.LocalMachine.OpenSubKey(MDKRegistry);
+			// Mono's registry keeps the values it read while a handle of the key is open; closing
+			// it makes the next open read what Configure Mod has written since.
+			MDKKey.Close(); MDKKey = Registry.LocalMachine.OpenSubKey(MDKRegistry);
 
 			string curModDir = (string)MDKKey.GetValue("CurMod", null);
 			if (curModDir != null)
@@ -801,7 +804,7 @@ namespace Launcher
 				mdkdoc = "http://www.publisher.example/official/moh/pacassault/us/mdk/";
 			}
 
-			System.Diagnostics.Process.Start("IExplore.exe", mdkdoc);
+			System.Diagnostics.Process.Start("IExplore.exe", "\"" + mdkdoc + "\"");
 
 		}
 
@@ -842,7 +845,7 @@ namespace Launcher
 			RegistryKey MDKKey = Registry.LocalMachine.OpenSubKey(MDKRegistry);
 			string mdkdoc;
 			mdkdoc = (string)MDKKey.GetValue("Tools") + "doc\\framework.htm";
-			System.Diagnostics.Process.Start("IExplore.exe", mdkdoc);
+			System.Diagnostics.Process.Start("IExplore.exe", "\"" + mdkdoc + "\"");
 		}
 
 		private void Form1_Load(object sender, System.EventArgs e)
@@ -864,6 +867,9 @@ namespace Launcher
 			{
 				OnlineDocsCheckBox.Checked = true;
 			}
+			// Mono's registry lets go of the values of an open key once another handle of it is
+			// closed, as CheckedChanged's is, so the key is opened again before it is used.
+			MDKKey.Close(); MDKKey = Registry.LocalMachine.OpenSubKey(MDKRegistry, true);
 
 
 			// Ask the user if they wish to view the help again
@@ -880,7 +886,9 @@ namespace Launcher
 			{
 				string mdkdoc;
 				mdkdoc = (string)MDKKey.GetValue("Tools") + "doc\\framework.htm";
-				System.Diagnostics.Process.Start("IExplore.exe", mdkdoc);
+				// Quoted, because Mono splits the arguments as a shell does, where an unquoted
+				// backslash or space would not stay part of the path.
+				System.Diagnostics.Process.Start("IExplore.exe", "\"" + mdkdoc + "\"");
 			}
 			if (viewhelp.DontShow == true)
 			{
@@ -1158,7 +1166,7 @@ namespace Launcher
 				mdkdoc = "http://www.publisher.example/official/moh/pacassault/us/mdk/tutorials.jsp";
 			}
 
-			System.Diagnostics.Process.Start("IExplore.exe", mdkdoc);
+			System.Diagnostics.Process.Start("IExplore.exe", "\"" + mdkdoc + "\"");
 		}
 
 		/// <summary>

@@ -249,6 +249,9 @@ namespace Launcher
 		private void TestModDialog_Load(object sender, System.EventArgs e)
 		{
 			RegistryKey key  = Registry.LocalMachine.OpenSubKey(MDKRegistry );
+			// Mono's registry keeps the values it read while a handle of the key is open; closing
+			// it makes the next open read what Configure Mod has written since.
+			key.Close(); key = Registry.LocalMachine.OpenSubKey(MDKRegistry );
 
 			string modName   = (string)key.GetValue( "CurMod" );
 			string mapName = (string)key.GetValue( MapName );
@@ -382,6 +385,7 @@ namespace Launcher
 			// The registry is re-read only after the picker exits. If MapName is absent, the text
 			// box keeps its current value.
 			mapDir.WaitForExit();
+			key.Close(); key = Registry.LocalMachine.OpenSubKey(MDKRegistry);
 
 			string mapName = (string)key.GetValue( MapName );
 			if (mapName != null)
