@@ -73,13 +73,14 @@ namespace MDK.Tests
 		}
 
 		/// <summary>
-		/// The stand-ins' calls so far, each as its path, working directory and arguments.
+		/// The stand-ins' calls, each as its path, working directory and arguments, once there are
+		/// at least count of them (or five seconds have passed).
 		/// </summary>
-		public static List<string[]> Calls()
+		public static List<string[]> Calls(int count = 1)
 		{
-			for (int wait = 0; wait < 50 && !File.Exists(Log); wait++)
+			for (int wait = 0; wait < 50 && (File.Exists(Log) ? File.ReadAllLines(Log).Length : 0) < count; wait++)
 				System.Threading.Thread.Sleep(100);
-			System.Threading.Thread.Sleep(200);
+			System.Threading.Thread.Sleep(100);
 			return File.Exists(Log) ? File.ReadAllLines(Log).Select(line => line.Split('\t')).ToList() : new List<string[]>();
 		}
 
@@ -115,33 +116,54 @@ namespace MDK.Tests
 		}
 
 		/// <summary>
-		/// Answers the modal forms that come up next, one answer each, in order; returns the texts
-		/// of the forms answered.
+		/// Answers the modal forms that come up next, one answer each, in order.
 		/// </summary>
-		public static List<string> Answer(params Action<Form>[] answers)
+		public static Answers Answer(params Action<Form>[] answers)
 		{
-			List<string> seen = new List<string>();
+			Answers result = new Answers();
 			Queue<Action<Form>> queue = new Queue<Action<Form>>(answers);
 			List<Form> answered = new List<Form>();
-			Timer timer = new Timer();
-			timer.Interval = 150;
-			timer.Tick += delegate
+			result.Timer.Interval = 150;
+			result.Timer.Tick += delegate
 			{
 				foreach (Form form in Application.OpenForms)
 				{
-					if (form.Modal && form.Visible && !answered.Contains(form))
+					if (form.Modal && form.Visible && !answered.Contains(form) && queue.Count > 0)
 					{
 						answered.Add(form);
-						seen.Add(form.Text + ": " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+						// A message box's text, or else the form's title.
+						FieldInfo message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						result.Seen.Add(message != null ? (string)message.GetValue(form) : form.Text);
 						queue.Dequeue()(form);
-						if (queue.Count == 0)
-							timer.Stop();
 						return;
 					}
 				}
 			};
-			timer.Start();
-			return seen;
+			result.Timer.Start();
+			return result;
+		}
+
+		public class Answers
+		{
+			public readonly List<string> Seen = new List<string>();
+			public readonly Timer Timer = new Timer();
+
+			/// <summary>
+			/// Runs the action, answering what it shows; returns what the answered forms said, one
+			/// line each, or null when none came up.
+			/// </summary>
+			public string During(Action action)
+			{
+				try
+				{
+					action();
+				}
+				finally
+				{
+					Timer.Stop();
+				}
+				return Seen.Count == 0 ? null : string.Join("\n", Seen);
+			}
 		}
 
 		public static readonly Action<Form> OK = form => form.DialogResult = DialogResult.OK;

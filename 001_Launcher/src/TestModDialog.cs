@@ -315,6 +315,7 @@ namespace Launcher
 					modEnabled = true;
 					break;
 				}
+				reader.Read();
 			}
 
 
