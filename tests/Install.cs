@@ -99,7 +99,10 @@ namespace MDK.Tests
 
 		public static T Field<T>(object owner, string name)
 		{
-			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+			Type type = owner.GetType();
+			while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) == null)
+				type = type.BaseType;
+			return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
 		}
 
 		public static object Call(object owner, string name, params object[] arguments)

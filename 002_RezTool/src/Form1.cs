@@ -151,13 +151,13 @@ namespace RezTool
 		}
 		
 		/// <summary>
-		/// Returns everything before the last backslash, so "C:\Games\maps.rez" gives "C:\Games".
-		/// The path must contain a backslash, or Remove throws.
+		/// Returns everything before the last backslash (or slash, as Mono's paths have), so
+		/// "C:\Games\maps.rez" gives "C:\Games". The path must contain one, or Remove throws.
 		/// </summary>
 		private string GetDirectory(string pathname)
 		{
 			int pathLength = pathname.Length;
-			int pos = pathname.LastIndexOf('\\');
+			int pos = pathname.LastIndexOfAny(new char[] {'\\', '/'});
 			string directory = pathname.Remove(pos, pathLength - pos);
 			return directory;
 		}
@@ -174,12 +174,13 @@ namespace RezTool
 		}
 		
 		/// <summary>
-		/// Drops everything up to the last backslash; a path without one comes back unchanged.
+		/// Drops everything up to the last backslash or slash; a path without one comes back
+		/// unchanged.
 		/// </summary>
 		private string GetFileName(string pathname)
 		{
 			int pathLength = pathname.Length;
-			int pos = pathname.LastIndexOf('\\')+1;
+			int pos = pathname.LastIndexOfAny(new char[] {'\\', '/'})+1;
 			string filename = pathname.Remove(0, pos);
 			return filename;
 		}
@@ -221,9 +222,9 @@ namespace RezTool
 				Cursor.Current = Cursors.Default;
 
 				// The list is read from a .csv named after the archive, e.g. "maps.rez" gives
-				// "maps.csv".
+				// "maps.csv", in the archive's folder where the tool wrote it.
 				string rootname = GetRootName(filename);
-				string listName =	rootname + "csv";
+				string listName =	workingDirectory + "\\" + rootname + "csv";
 				if (!File.Exists(listName))
 						return;
 				
