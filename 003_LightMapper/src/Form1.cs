@@ -272,9 +272,10 @@ namespace LightMapper
 			shellprocess.StartInfo.WorkingDirectory = toolsdir;
 			shellprocess.StartInfo.CreateNoWindow = true;
 
-			// Quality is limited to 1–3 by the designer and prints as a whole number.
+			// Quality is limited to 1–3 by the designer and prints as a whole number. The output
+			// folder's closing backslash is doubled, or it would escape the closing quote.
 			shellprocess.StartInfo.Arguments = "\"" + mapstring + "\" -a" + ambientcolor +
-				" -d" + lightcolor + " -q" + QualityUpDown.Value + " -o\"" + moddir + "\\\"";
+				" -d" + lightcolor + " -q" + QualityUpDown.Value + " -o\"" + moddir + "\\\\\"";
 
 			// CreateNoWindow only takes effect when the shell isn't used.
 			shellprocess.StartInfo.UseShellExecute = false;
