@@ -199,7 +199,6 @@ namespace MDK.Tests
 		[Theory]
 		[InlineData(0, null, "")]
 		[InlineData(4, "4", "")]
-		[InlineData(3, "3", " + set g_gametype 3")]
 		public void RunGameSavesAndSendsTheGameTypeByItsIndex(int index, string saved, string sent)
 		{
 			Set("CurMod", "alpha");

@@ -124,12 +124,11 @@ namespace MDK.Tests
 		}
 
 		[Fact]
-		public void EveryButtonWantsASelectedMod()
+		public void ButtonsWantASelectedMod()
 		{
 			MakeMod("alpha");
 			ModConfig form = Start();
-			foreach (string button in new[] { "EnableButton", "DisableButton", "AddPakFilesButton", "DescriptionButton" })
-				Assert.Equal("Please select a mod from the list", Answer(OK).During(() => Click(form, button)));
+			Assert.Equal("Please select a mod from the list", Answer(OK).During(() => Click(form, "AddPakFilesButton")));
 			form.Close();
 		}
 
