@@ -114,7 +114,7 @@ namespace MDK.Tests
 			qe4.GetProperty("ModName").SetValue(project, "m");
 			Call(project, "Write", template);
 			string[] lines = File.ReadAllLines(template);
-			Assert.Equal(25, lines.Length);
+			Assert.Equal(26, lines.Length);
 			Assert.Contains("\"entitydir\" \"models\"", lines);
 			Assert.Contains("\"modelmask\" \"*.tik\"", lines);
 			Assert.Contains("\"brush_primit\" \"\"", lines);
@@ -173,14 +173,11 @@ namespace MDK.Tests
 			const string refusal = "The mod you are trying to test is not enabled. \nUse the Configure Mod program to enable the mod.";
 			Assert.Equal(refusal, Answer(OK).During(() => Click(dialog, "RunButton")));
 			Directory.CreateDirectory(Mods);
-			// Run Game leaves its reader of the file open; it goes with a collection.
 			File.WriteAllText(Mods + "/usedmods.cfg", "<usedmods><use priority=\"0\" downloadable=\"True\">alpha</use></usedmods>");
 			Assert.Equal(refusal, Answer(OK).During(() => Click(dialog, "RunButton")));
 			Assert.Empty(Calls(0));
 
 			// A mod that is not the first in the file is found too.
-			GC.Collect();
-			GC.WaitForPendingFinalizers();
 			File.WriteAllText(Mods + "/usedmods.cfg", "<usedmods><use priority=\"0\" downloadable=\"True\">alpha</use><use priority=\"1\" downloadable=\"True\">beta</use></usedmods>");
 			Field<ComboBox>(dialog, "GameTypeComboBox").SelectedIndex = 2;
 			Field<TextBox>(dialog, "MapNameTextBox").Text = "dm/m2";
@@ -197,7 +194,7 @@ namespace MDK.Tests
 		}
 
 		[Theory]
-		[InlineData(0, null, "")]
+		[InlineData(0, "0", "")]
 		[InlineData(4, "4", "")]
 		public void RunGameSavesAndSendsTheGameTypeByItsIndex(int index, string saved, string sent)
 		{

@@ -56,13 +56,20 @@ namespace MDK.Tests
 		[Fact]
 		public void StartListsTheModsTicksTheEnabledAndShowsTheCurrent()
 		{
-			Assert.Equal("No mods exist. You must first create a mod.", Answer(OK).During(() => Start().Close()));
+			ModConfig form = null;
+			Assert.Equal("No mods exist. You must first create a mod.", Answer(OK).During(() => form = Start()));
+			// Set Current Mod has no mod to offer, without the folder or with an empty one.
+			Click(form, "SetCurrentModButton");
+			Directory.CreateDirectory(Mods);
+			Answer(OK).During(() => Click(form, "SetCurrentModButton"));
+			Assert.Null(Get("CurMod"));
+			form.Close();
 			MakeMod("alpha");
 			MakeMod("beta");
 			Directory.CreateDirectory(Mods + "/junk");
 			WriteUsedMods("beta:3:True");
 			Set("CurMod", "alpha");
-			ModConfig form = Start();
+			form = Start();
 			Assert.Equal(new[] { "alpha", "beta" }, List(form).Items.Cast<string>().OrderBy(mod => mod));
 			Assert.Equal(new[] { "beta" }, List(form).CheckedItems.Cast<string>());
 			Assert.Equal("alpha", Field<TextBox>(form, "CurrentModTextBox").Text);
@@ -167,13 +174,14 @@ namespace MDK.Tests
 				Field<TextBox>(dialog, "NameTextBox").Text = "Alpha Two";
 				Field<TextBox>(dialog, "VersionTextBox").Text = "2.0";
 				Field<TextBox>(dialog, "ShareLevelTextBox").Text = "0";
+				Field<TextBox>(dialog, "SinglePlayerTextBox").Text = "false";
 				Field<TextBox>(dialog, "NotesTextBox").Text = "See the forum";
 				Field<Button>(dialog, "OKButton").PerformClick();
 			}).During(() => Click(form, "DescriptionButton"));
 			XElement mod = XElement.Load(folder + "/moddesc.xml");
 			Assert.Equal(new[] { "alpha", "2.0", "Alpha Two", "Ann", "0", "none", "See the forum" }, new[] { (string)mod.Attribute("id"), (string)mod.Attribute("version"),
 				mod.Element("name").Value, mod.Element("author").Value, mod.Element("shareLevel").Value, mod.Element("protectedScript").Value, mod.Element("notes").Value });
-			Assert.Null(mod.Element("singlePlayer"));
+			Assert.Equal("false", mod.Element("singlePlayer").Value);
 			Assert.Equal("alpha.pk3", mod.Element("contents").Element("pak").Value);
 			form.Close();
 		}

@@ -51,6 +51,11 @@ namespace MDK.Tests
 		{
 			Assert.Equal(new[] { "maps/dm/one.bsp", "maps/two.bsp", "readme.txt" }, Open().Items.Cast<string>().OrderBy(entry => entry));
 			Assert.True(File.Exists(folder + "/maps.csv"));
+
+			// A list with a blank last line, read as the archive tool left it.
+			File.WriteAllText(folder + "/maps.csv", "Name,Size\nreadme.txt,1\n\n");
+			typeof(RezTool.Form1).GetField("makePackName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, "true");
+			Assert.Equal(new[] { "readme.txt" }, Open().Items.Cast<string>());
 			form.Close();
 		}
 

@@ -588,6 +588,7 @@ namespace Launcher
 			// resolve there.
 			proc.WorkingDirectory = GetDirectory(ModWizard);
 			System.Diagnostics.Process.Start(proc);
+			MDKKey.Close();
 		}
 
 		/// <summary>
@@ -629,16 +630,19 @@ namespace Launcher
 				{
 					// The Yes/No answer is not read; this path returns false either way.
 					MessageBox.Show ("The current mod folder does not exist. Please run the mod wizard to create a valid mod.", "WARNING", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+					MDKKey.Close();
 					return false;
 				}
 			}
 			else
 			{
 				MessageBox.Show ("There is no current mod. Please use the Configure Mod program to set the current mod.", "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				MDKKey.Close();
 				return false;
 			}
 			
 			string curShareLevel = (string)MDKKey.GetValue("CurShareLevel", null);
+			MDKKey.Close();
 
 			// Only the string "0" blocks; a missing CurShareLevel lets the mod through.
 			if (curShareLevel == "0")
@@ -673,6 +677,7 @@ namespace Launcher
 			ProcessStartInfo proc = new ProcessStartInfo(ModelEditor.ToString());
 			proc.WorkingDirectory = GetDirectory(ModelEditor);
 			System.Diagnostics.Process.Start(proc);
+			MDKKey.Close();
 		}
 
 		private void MapEditorButton_Click(object sender, System.EventArgs e)
@@ -741,6 +746,7 @@ namespace Launcher
 			ProcessStartInfo proc = new ProcessStartInfo(MapEditor.ToString(), curq4file);
 			proc.WorkingDirectory = GetDirectory(MapEditor);
 			System.Diagnostics.Process.Start(proc);
+			MDKKey.Close();
 		}
 
 		private void MDKWebSiteButton_Click(object sender, System.EventArgs e)
@@ -759,6 +765,7 @@ namespace Launcher
 			ProcessStartInfo proc = new ProcessStartInfo(ModConfigure.ToString());
 			proc.WorkingDirectory = GetDirectory(ModConfigure);
 			System.Diagnostics.Process.Start(proc);
+			MDKKey.Close();
 		}
 
 		private void PakFileButton_Click(object sender, System.EventArgs e)
@@ -773,6 +780,7 @@ namespace Launcher
 			ProcessStartInfo proc = new ProcessStartInfo(PakFileTool.ToString());
 			proc.WorkingDirectory = GetDirectory(PakFileTool);
 			System.Diagnostics.Process.Start(proc);
+			MDKKey.Close();
 		}
 
 		private void TextureUtilityButton_Click(object sender, System.EventArgs e)
@@ -785,6 +793,7 @@ namespace Launcher
 			ProcessStartInfo proc = new ProcessStartInfo(TexTool.ToString());
 			proc.WorkingDirectory = GetDirectory(TexTool);
 			System.Diagnostics.Process.Start(proc);
+			MDKKey.Close();
 		}
 
 		private void UserGuideButton_Click(object sender, System.EventArgs e)
@@ -805,7 +814,7 @@ namespace Launcher
 			}
 
 			System.Diagnostics.Process.Start("IExplore.exe", "\"" + mdkdoc + "\"");
-
+			MDKKey.Close();
 		}
 
 		private void DecalToolButton_Click(object sender, System.EventArgs e)
@@ -818,6 +827,7 @@ namespace Launcher
 			ProcessStartInfo proc = new ProcessStartInfo(DecalTool.ToString());
 			proc.WorkingDirectory = GetDirectory(DecalTool);
 			System.Diagnostics.Process.Start(proc);
+			MDKKey.Close();
 		}
 
 		private void RezFileButton_Click(object sender, System.EventArgs e)
@@ -828,6 +838,7 @@ namespace Launcher
 			ProcessStartInfo proc = new ProcessStartInfo(RezTool);
 			proc.WorkingDirectory = GetDirectory(RezTool);
 			System.Diagnostics.Process.Start(proc);
+			MDKKey.Close();
 		}
 
 		private void ScriptEditorButton_Click(object sender, System.EventArgs e)
@@ -838,6 +849,7 @@ namespace Launcher
 			ProcessStartInfo proc = new ProcessStartInfo(ScriptEditor);
 			proc.WorkingDirectory = GetDirectory(ScriptEditor);
 			System.Diagnostics.Process.Start(proc);
+			MDKKey.Close();
 		}
 
 		private void button1_Click(object sender, System.EventArgs e)
@@ -846,6 +858,7 @@ namespace Launcher
 			string mdkdoc;
 			mdkdoc = (string)MDKKey.GetValue("Tools") + "doc\\framework.htm";
 			System.Diagnostics.Process.Start("IExplore.exe", "\"" + mdkdoc + "\"");
+			MDKKey.Close();
 		}
 
 		private void Form1_Load(object sender, System.EventArgs e)
@@ -1080,6 +1093,7 @@ namespace Launcher
 				writer.WriteLine("\"modelmask\" \"" + modelmask + "\"");
 				writer.WriteLine("\"entitydir\" \"" + entitydir + "\"");
 				writer.WriteLine("\"bsp_lightmap\" \"" + bsp_lightmap + "\"");
+				writer.WriteLine("\"bsp_Run\" \"" + bsp_Run + "\"");
 				writer.WriteLine("\"bsp_Export\" \"" + bsp_Export + "\"");
 				writer.WriteLine("\"WorldDB_Export\" \"" + WorldDB_Export + "\"");
 				writer.WriteLine("\"browse_mission1\" \"" + browse_mission1 + "\"");
@@ -1112,12 +1126,14 @@ namespace Launcher
 					modName = value;
 					RegistryKey mohKey = Registry.LocalMachine.OpenSubKey(MOHPARegistry);
 					basepath = (string)mohKey.GetValue("Path");
+					mohKey.Close();
 					moddir = curModDir;
 					autosave = curModDir + "\\map_source\\autosav"; 
 					mapspath = curModDir + "\\map_source"; 
 					terraindir = curModDir + "\\terrain_source";
 					RegistryKey MDKKey = Registry.LocalMachine.OpenSubKey(MDKRegistry);
 					string	toolsdir = (string)MDKKey.GetValue("Tools") + "bin\\";
+					MDKKey.Close();
 					// Backslashes are doubled in every path spliced into the command strings, so
 					// C:\MDK\bin\ becomes C:\\MDK\\bin\\.
 					string	reg = toolsdir.Replace ("\\", "\\\\");
@@ -1167,6 +1183,7 @@ namespace Launcher
 			}
 
 			System.Diagnostics.Process.Start("IExplore.exe", "\"" + mdkdoc + "\"");
+			MDKKey.Close();
 		}
 
 		/// <summary>

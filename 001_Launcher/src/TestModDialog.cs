@@ -271,6 +271,7 @@ namespace Launcher
 				CommandLineTextBox.Text = "";
 			else
 				CommandLineTextBox.Text = commandLineArgs;
+			key.Close();
 		}
 
 		private void RunButton_Click(object sender, System.EventArgs e)
@@ -317,7 +318,7 @@ namespace Launcher
 				}
 				reader.Read();
 			}
-
+			reader.Close();
 
 			if (!modEnabled)
 			{
@@ -331,12 +332,10 @@ namespace Launcher
 			// 32 + set g_gametype 1 +map mymap".
 			string commandLine = "+set developer 1 +set sv_maxclients 32";
 		
-			// game type FFA etc
+			// game type FFA etc; every choice is saved, Single Player (index 0) is not sent
+			key.SetValue(GameType, GameTypeComboBox.SelectedIndex.ToString());
 			if (GameTypeComboBox.SelectedIndex != 0)
 			{
-				// Index 0 is neither saved nor sent, so the stored game type keeps its earlier
-				// value.
-				key.SetValue(GameType, GameTypeComboBox.SelectedIndex.ToString());
 				if (GameTypeComboBox.SelectedIndex != DefaultGameType)
 				{
 					commandLine += " + set g_gametype ";
@@ -349,12 +348,10 @@ namespace Launcher
 			commandLine += MapNameTextBox.Text;
 			key.SetValue( "MapName", MapNameTextBox.Text );
 
-			// additional args
+			// additional args; saved even when empty, so cleared arguments stay cleared
+			key.SetValue( CommandLineArgs, CommandLineTextBox.Text);
 			if (CommandLineTextBox.Text != "")
 			{
-				// Empty arguments are not written, so previously saved arguments remain and
-				// reappear on the next Load.
-				key.SetValue( CommandLineArgs, CommandLineTextBox.Text);
 				commandLine += " ";
 				commandLine += CommandLineTextBox.Text;
 			}
@@ -370,6 +367,7 @@ namespace Launcher
 			ProcessStartInfo procInfo = new ProcessStartInfo(newExe, commandLine);
 			procInfo.WorkingDirectory = pathToExe;
 			Process.Start(procInfo);
+			moh.Close();
 		}
 
 		private void MapNameButton_Click(object sender, System.EventArgs e)
@@ -391,6 +389,8 @@ namespace Launcher
 			string mapName = (string)key.GetValue( MapName );
 			if (mapName != null)
 				MapNameTextBox.Text = mapName;
+			key.Close();
+			mapDir.Close();
 		}
 	}
 }

@@ -218,6 +218,7 @@ namespace RezTool
 				Cursor.Current = Cursors.WaitCursor;
 				
 				tempProcess.WaitForExit();
+				tempProcess.Close();
 
 				Cursor.Current = Cursors.Default;
 
@@ -234,10 +235,12 @@ namespace RezTool
 				string line;
 				while ((line=s.ReadLine())!=null)
 				{
-					// Only the text before the first comma is listed. Every row after the header
-					// must contain a comma, or Remove throws.
+					// Only the text before the first comma is listed. A row without a comma, such
+					// as a blank last line, is no entry and is skipped.
 					int pathLength = line.Length;
 					int pos = line.IndexOf(',');
+					if (pos < 0)
+						continue;
 					line = line.Remove(pos, pathLength - pos);
 					FileListBox.Items.Add(line);
 				}
@@ -259,6 +262,7 @@ namespace RezTool
 				return;
 			}
 			string mdkbaseDir = (string)myKey.GetValue("Tools");
+			myKey.Close();
 			// The Tools value is joined without a separator, so it must end with a backslash.
 			makePackName = mdkbaseDir + "bin\\MakePack.exe";
 		}
@@ -298,6 +302,7 @@ namespace RezTool
 				tempProcess.Start();
 				tempProcess.WaitForExit();
 			}
+			tempProcess.Close();
 			Cursor.Current = Cursors.Default;
 			return;
 		}
@@ -329,6 +334,7 @@ namespace RezTool
 			tempProcess.Start();
 			Cursor.Current = Cursors.WaitCursor;
 			tempProcess.WaitForExit();
+			tempProcess.Close();
 			Cursor.Current = Cursors.Default;
 			return;
 		}

@@ -49,6 +49,7 @@ namespace LightMapper
 			{
 				LightColorButton.BackColor = Color.FromArgb((int)color);
 			}
+			MDKKey.Close();
 		}
 		
 		/// <summary>
@@ -253,6 +254,7 @@ namespace LightMapper
 
 			string toolsdir = (string)MDKKey.GetValue("Tools") + "\\bin";
 			string mohdir = toolsdir + "\\MohRad.exe";
+			MDKKey.Close();
 
 			string mapstring = moddir + "\\map_source\\" + mapname;
 
@@ -287,6 +289,7 @@ namespace LightMapper
 			// The UI thread blocks here until the compiler exits. That keeps the wait cursor
 			// showing, but the form doesn't repaint or respond until then.
 			shellprocess.WaitForExit();
+			shellprocess.Close();
 
 			Cursor.Current = Cursors.Default;
 

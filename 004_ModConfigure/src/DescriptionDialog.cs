@@ -7,7 +7,7 @@ namespace ModConfigure
 {
 /// <summary>
 /// Edits a mod's moddesc.xml fields. The caller fills the fields before ShowDialog and reads them
-/// back after OK; id and singlePlayer are shown but not edited.
+/// back after OK; id is shown but not edited.
 /// </summary>
 public class DescriptionDialog : Form
 {
@@ -253,7 +253,6 @@ public class DescriptionDialog : Form
         // 
         this.SinglePlayerTextBox.Location = new System.Drawing.Point(112, 288);
         this.SinglePlayerTextBox.Name = "SinglePlayerTextBox";
-        this.SinglePlayerTextBox.ReadOnly = true;
         this.SinglePlayerTextBox.Size = new System.Drawing.Size(232, 20);
         this.SinglePlayerTextBox.TabIndex = 19;
         // 
@@ -354,6 +353,7 @@ public class DescriptionDialog : Form
         desc = DescTextBox.Text;
         shareLevel = ShareLevelTextBox.Text;
         protectedScript = ProtectedScriptTextBox.Text;
+        singlePlayer = SinglePlayerTextBox.Text;
         notes = NotesTextBox.Text;
     }
 }

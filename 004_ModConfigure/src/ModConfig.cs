@@ -481,6 +481,7 @@ public class ModConfig : Form
         RegistryKey mdkInstallKey = Registry.LocalMachine.OpenSubKey(MDKRegistry);
         String mdkInstallDir = (String)mdkInstallKey.GetValue("ModDir");
         String mdkCurMod = (String)mdkInstallKey.GetValue("CurMod");
+        mdkInstallKey.Close();
 
         if (mdkCurMod == null) {
             mdkCurMod = "none";
@@ -800,6 +801,7 @@ public class ModConfig : Form
         myModDesc.desc = descDialog.desc;
         myModDesc.shareLevel = descDialog.shareLevel;
         myModDesc.protectedScript = descDialog.protectedScript;
+        myModDesc.singlePlayer = descDialog.singlePlayer;
         myModDesc.notes = descDialog.notes;
         myModDesc.Write(moddescPathname);
     }
@@ -817,6 +819,12 @@ public class ModConfig : Form
         String oldmodName = (String)mdkInstallKey.GetValue("CurMod");
         String modCacheDirPath = Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
         modCacheDirPath += "\\" + mdkInstallKey.GetValue("ModDir");
+        // As in Load, a missing mod directory means there is no mod to choose.
+        if (!Directory.Exists(modCacheDirPath))
+        {
+            mdkInstallKey.Close();
+            return;
+        }
 
         String[] dirList = Directory.GetDirectories(modCacheDirPath);
 
@@ -841,7 +849,7 @@ public class ModConfig : Form
         // Preselects the mod that is current now.
         inputDlg.selectedModName = oldmodName;
         // Call up dialog with input popup
-        if (inputDlg.ShowDialog() == DialogResult.OK)
+        if (inputDlg.ShowDialog() == DialogResult.OK && inputDlg.selectedModName != null)
         {
             // Put return value in registry
             String modName = inputDlg.selectedModName;
