@@ -21,7 +21,7 @@ namespace SelectMapName
 
 		[DllImport("gamefilesys")]
 		[SuppressUnmanagedCodeSecurity]
-		public static unsafe extern sbyte** GetGameFileList(sbyte* p0, sbyte* p1, bool p2, int* p3);
+		public static unsafe extern sbyte** GetGameFileList(sbyte* directory, sbyte* extension, bool wantSubfolders, int* count);
 
 		[DllImport("gamefilesys")]
 		[SuppressUnmanagedCodeSecurity]
