@@ -25,7 +25,7 @@ namespace MDK.Tests
 			Launcher.Form1 form = new Launcher.Form1();
 			Assert.Equal("MDK Help", Answer(help => { Field<CheckBox>(help, "DontShowCheckBox").Checked = true; OK(help); }).During(form.Show));
 			Assert.True(Field<CheckBox>(form, "OnlineDocsCheckBox").Checked);
-			Assert.Equal(4, Field<TabControl>(form, "DocumentationTabPage").TabPages.Count);
+			Assert.Equal(4, Field<TabControl>(form, "LauncherTabControl").TabPages.Count);
 			Assert.Equal(new[] { Root + "/stand-ins/IExplore.exe", Tools + "/doc\\framework.htm" }, Calls().Single().Where((part, index) => index != 1));
 			Assert.Equal("true", Get("DontShowHelp"));
 			form.Close();

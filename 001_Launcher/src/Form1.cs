@@ -20,7 +20,7 @@ namespace Launcher
 		private System.Windows.Forms.Button MapEditorButton;
 		private System.Windows.Forms.Button ModelEditorButton;
 		private System.Windows.Forms.Button UserGuideButton;
-		private System.Windows.Forms.TabControl DocumentationTabPage;
+		private System.Windows.Forms.TabControl LauncherTabControl;
 		private System.Windows.Forms.TabPage EditorsTabPage;
 		private System.Windows.Forms.TabPage UtilitiesTabPage;
 		private System.Windows.Forms.Button ConfigureModButton;
@@ -96,7 +96,7 @@ namespace Launcher
 			this.UserGuideButton = new System.Windows.Forms.Button();
 			this.TutorialsButton = new System.Windows.Forms.Button();
 			this.MDKWebSiteButton = new System.Windows.Forms.Button();
-			this.DocumentationTabPage = new System.Windows.Forms.TabControl();
+			this.LauncherTabControl = new System.Windows.Forms.TabControl();
 			this.EditorsTabPage = new System.Windows.Forms.TabPage();
 			this.TestModButton = new System.Windows.Forms.Button();
 			this.ScriptEditorButton = new System.Windows.Forms.Button();
@@ -120,7 +120,7 @@ namespace Launcher
 			this.label8 = new System.Windows.Forms.Label();
 			this.textBox1 = new System.Windows.Forms.TextBox();
 			this.LauncherToolTips = new System.Windows.Forms.ToolTip(this.components);
-			this.DocumentationTabPage.SuspendLayout();
+			this.LauncherTabControl.SuspendLayout();
 			this.EditorsTabPage.SuspendLayout();
 			this.UtilitiesTabPage.SuspendLayout();
 			this.tabPage3.SuspendLayout();
@@ -217,19 +217,19 @@ namespace Launcher
 			this.LauncherToolTips.SetToolTip(this.MDKWebSiteButton, "Go to our web site.");
 			this.MDKWebSiteButton.Click += new System.EventHandler(this.MDKWebSiteButton_Click);
 			// 
-			// DocumentationTabPage
+			// LauncherTabControl
 			// 
-			this.DocumentationTabPage.Controls.Add(this.EditorsTabPage);
-			this.DocumentationTabPage.Controls.Add(this.UtilitiesTabPage);
-			this.DocumentationTabPage.Controls.Add(this.tabPage3);
-			this.DocumentationTabPage.Controls.Add(this.AboutTab);
-			this.DocumentationTabPage.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.DocumentationTabPage.Location = new System.Drawing.Point(0, 0);
-			this.DocumentationTabPage.Name = "DocumentationTabPage";
-			this.DocumentationTabPage.SelectedIndex = 0;
-			this.DocumentationTabPage.Size = new System.Drawing.Size(376, 248);
-			this.DocumentationTabPage.TabIndex = 2;
-			this.DocumentationTabPage.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
+			this.LauncherTabControl.Controls.Add(this.EditorsTabPage);
+			this.LauncherTabControl.Controls.Add(this.UtilitiesTabPage);
+			this.LauncherTabControl.Controls.Add(this.tabPage3);
+			this.LauncherTabControl.Controls.Add(this.AboutTab);
+			this.LauncherTabControl.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.LauncherTabControl.Location = new System.Drawing.Point(0, 0);
+			this.LauncherTabControl.Name = "LauncherTabControl";
+			this.LauncherTabControl.SelectedIndex = 0;
+			this.LauncherTabControl.Size = new System.Drawing.Size(376, 248);
+			this.LauncherTabControl.TabIndex = 2;
+			this.LauncherTabControl.SelectedIndexChanged += new System.EventHandler(this.LauncherTabControl_SelectedIndexChanged);
 			// 
 			// EditorsTabPage
 			// 
@@ -548,7 +548,7 @@ namespace Launcher
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.BackColor = System.Drawing.SystemColors.Control;
 			this.ClientSize = new System.Drawing.Size(376, 247);
-			this.Controls.Add(this.DocumentationTabPage);
+			this.Controls.Add(this.LauncherTabControl);
 			this.Font = new System.Drawing.Font("Times New Roman", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.MaximizeBox = false;
@@ -557,7 +557,7 @@ namespace Launcher
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
 			this.Text = "Launcher";
 			this.Load += new System.EventHandler(this.Form1_Load);
-			this.DocumentationTabPage.ResumeLayout(false);
+			this.LauncherTabControl.ResumeLayout(false);
 			this.EditorsTabPage.ResumeLayout(false);
 			this.UtilitiesTabPage.ResumeLayout(false);
 			this.tabPage3.ResumeLayout(false);
@@ -583,7 +583,7 @@ namespace Launcher
 			
 			ModWizard = (string)MDKKey.GetValue("ModWizard", null);
 
-			ProcessStartInfo proc = new ProcessStartInfo(ModWizard.ToString());
+			ProcessStartInfo proc = new ProcessStartInfo(ModWizard);
 			// The tool runs with its own folder as working directory, so relative paths it opens
 			// resolve there.
 			proc.WorkingDirectory = GetDirectory(ModWizard);
@@ -605,7 +605,7 @@ namespace Launcher
 			return directory;
 		}
 
-		private void tabControl1_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void LauncherTabControl_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 		
 		}
@@ -674,7 +674,7 @@ namespace Launcher
 			
 			ModelEditor = (string)MDKKey.GetValue("ModelEditor", null);
 
-			ProcessStartInfo proc = new ProcessStartInfo(ModelEditor.ToString());
+			ProcessStartInfo proc = new ProcessStartInfo(ModelEditor);
 			proc.WorkingDirectory = GetDirectory(ModelEditor);
 			System.Diagnostics.Process.Start(proc);
 			MDKKey.Close();
@@ -688,7 +688,6 @@ namespace Launcher
 			}
 
 			RegistryKey MDKKey = Registry.LocalMachine.OpenSubKey(MDKRegistry);
-			string curmod = null;
 			string MapEditor, radiantpath;
 
 			MapEditor = (string)MDKKey.GetValue("MapEditor", null);
@@ -698,12 +697,11 @@ namespace Launcher
 
 			if (curModDir != null)
 			{
-				curmod = curModDir;
-				curq4file = curmod + ".qe4";
+				curq4file = curModDir + ".qe4";
 			}
 			
 			// Make sure that the textures folder exists.
-			string curpath = System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal) + "\\" + (string)MDKKey.GetValue("ModDir", null) + "\\" + curmod;
+			string curpath = System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal) + "\\" + (string)MDKKey.GetValue("ModDir", null) + "\\" + curModDir;
 
 			// Both folders go under curpath, which is <Documents>\<ModDir>\<CurMod>;
 			// CreateDirectory also makes any missing parent folders.
@@ -739,11 +737,11 @@ namespace Launcher
 					qe4File.mapsdir = @"maps\dm";
 				}
 
-				qe4File.ModName = curmod;
-				qe4File.Write(radiantpath + curmod + ".qe4");
+				qe4File.ModName = curModDir;
+				qe4File.Write(radiantpath + curModDir + ".qe4");
 			}
 
-			ProcessStartInfo proc = new ProcessStartInfo(MapEditor.ToString(), curq4file);
+			ProcessStartInfo proc = new ProcessStartInfo(MapEditor, curq4file);
 			proc.WorkingDirectory = GetDirectory(MapEditor);
 			System.Diagnostics.Process.Start(proc);
 			MDKKey.Close();
@@ -762,7 +760,7 @@ namespace Launcher
 			
 			ModConfigure = (string)MDKKey.GetValue("ModConfigure", null);
 
-			ProcessStartInfo proc = new ProcessStartInfo(ModConfigure.ToString());
+			ProcessStartInfo proc = new ProcessStartInfo(ModConfigure);
 			proc.WorkingDirectory = GetDirectory(ModConfigure);
 			System.Diagnostics.Process.Start(proc);
 			MDKKey.Close();
@@ -777,7 +775,7 @@ namespace Launcher
 			// backslash instead.
 			PakFileTool = (string)MDKKey.GetValue("Tools") + "bin\\"+(string)MDKKey.GetValue("PakFileTool", null);
 
-			ProcessStartInfo proc = new ProcessStartInfo(PakFileTool.ToString());
+			ProcessStartInfo proc = new ProcessStartInfo(PakFileTool);
 			proc.WorkingDirectory = GetDirectory(PakFileTool);
 			System.Diagnostics.Process.Start(proc);
 			MDKKey.Close();
@@ -790,7 +788,7 @@ namespace Launcher
 			TexTool = (string)MDKKey.GetValue("Tools") + "bin\\"+(string)MDKKey.GetValue("TexTool", null);
 
 
-			ProcessStartInfo proc = new ProcessStartInfo(TexTool.ToString());
+			ProcessStartInfo proc = new ProcessStartInfo(TexTool);
 			proc.WorkingDirectory = GetDirectory(TexTool);
 			System.Diagnostics.Process.Start(proc);
 			MDKKey.Close();
@@ -824,7 +822,7 @@ namespace Launcher
 			
 			DecalTool = (string)MDKKey.GetValue("Tools") + "\\DecalMaterialTool\\DecalMaterialTool.exe";
 
-			ProcessStartInfo proc = new ProcessStartInfo(DecalTool.ToString());
+			ProcessStartInfo proc = new ProcessStartInfo(DecalTool);
 			proc.WorkingDirectory = GetDirectory(DecalTool);
 			System.Diagnostics.Process.Start(proc);
 			MDKKey.Close();
@@ -865,7 +863,7 @@ namespace Launcher
 		{
 			// Opened writable because this method may write DontShowHelp; on HKLM that needs write
 			// access to the key.
-			RegistryKey MDKKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\EA GAMES\Medal of Honor Pacific Assault\MDK\1.0", true);
+			RegistryKey MDKKey = Registry.LocalMachine.OpenSubKey(MDKRegistry, true);
 
 			// Set the documentation checkbox.
 			string onlineDocs = (string)MDKKey.GetValue("OnlineDocs", null);
@@ -1192,7 +1190,7 @@ namespace Launcher
 		/// </summary>
 		private void OnlineDocsCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
-			RegistryKey MDKKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\EA GAMES\Medal of Honor Pacific Assault\MDK\1.0", true);
+			RegistryKey MDKKey = Registry.LocalMachine.OpenSubKey(MDKRegistry, true);
 			if (OnlineDocsCheckBox.Checked)
 			{
 				MDKKey.SetValue("OnlineDocs", "true");

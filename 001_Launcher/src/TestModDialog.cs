@@ -113,7 +113,7 @@ namespace Launcher
             this.CurModNameTextBox.TabStop = false;
             this.CurModNameTextBox.Text = "";
             this.CurModNameTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-            this.CurModNameTextBox.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
+            this.CurModNameTextBox.TextChanged += new System.EventHandler(this.CurModNameTextBox_TextChanged);
             // 
             // label2
             // 
@@ -242,7 +242,7 @@ namespace Launcher
         }
 		#endregion
 
-		private void textBox1_TextChanged(object sender, System.EventArgs e)
+		private void CurModNameTextBox_TextChanged(object sender, System.EventArgs e)
 		{
 		}
 
@@ -280,10 +280,10 @@ namespace Launcher
 			// the next Load.
 			RegistryKey key = Registry.LocalMachine.OpenSubKey(MDKRegistry, true );
 
-			string menuDirectory =  Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\" +
+			string usedModsPath =  Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\" +
 									(string)key.GetValue( "ModDir" ) + "\\usedmods.cfg";
 
-			if (!File.Exists(menuDirectory))
+			if (!File.Exists(usedModsPath))
 			{
 				MessageBox.Show( "The mod you are trying to test is not enabled. \nUse the Configure Mod program to enable the mod.",
 									"Error", MessageBoxButtons.OK, MessageBoxIcon.Error );
@@ -292,7 +292,7 @@ namespace Launcher
 			}
 
 			// barf if not in usedmods.cfg
-			XmlTextReader reader = new XmlTextReader(menuDirectory);
+			XmlTextReader reader = new XmlTextReader(usedModsPath);
 			// With no resolver, reading the file fetches no external DTDs or entities.
 			reader.XmlResolver = null;
 
@@ -346,7 +346,7 @@ namespace Launcher
 			// map
 			commandLine += " +map ";
 			commandLine += MapNameTextBox.Text;
-			key.SetValue( "MapName", MapNameTextBox.Text );
+			key.SetValue( MapName, MapNameTextBox.Text );
 
 			// additional args; saved even when empty, so cleared arguments stay cleared
 			key.SetValue( CommandLineArgs, CommandLineTextBox.Text);
@@ -376,21 +376,21 @@ namespace Launcher
 
 			// Tools is joined without a separator, so its value has to end in a backslash.
 			string executable = (string)key.GetValue( "Tools" ) + "SelectMapName.exe";
-			Process mapDir = new Process();
-			mapDir.StartInfo.FileName = executable;
+			Process mapPicker = new Process();
+			mapPicker.StartInfo.FileName = executable;
 
-			mapDir.StartInfo.WorkingDirectory = Path.GetDirectoryName(executable);
-			mapDir.Start();
+			mapPicker.StartInfo.WorkingDirectory = Path.GetDirectoryName(executable);
+			mapPicker.Start();
 			// The registry is re-read only after the picker exits. If MapName is absent, the text
 			// box keeps its current value.
-			mapDir.WaitForExit();
+			mapPicker.WaitForExit();
 			key.Close(); key = Registry.LocalMachine.OpenSubKey(MDKRegistry);
 
 			string mapName = (string)key.GetValue( MapName );
 			if (mapName != null)
 				MapNameTextBox.Text = mapName;
 			key.Close();
-			mapDir.Close();
+			mapPicker.Close();
 		}
 	}
 }
