@@ -179,7 +179,6 @@ namespace RezTool
 		/// </summary>
 		private string GetFileName(string pathname)
 		{
-			int pathLength = pathname.Length;
 			int pos = pathname.LastIndexOfAny(new char[] {'\\', '/'})+1;
 			string filename = pathname.Remove(0, pos);
 			return filename;
