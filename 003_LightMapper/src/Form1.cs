@@ -253,7 +253,7 @@ namespace LightMapper
 				(string)MDKKey.GetValue("ModDir") + "\\" + (string)MDKKey.GetValue("CurMod");
 
 			string toolsdir = (string)MDKKey.GetValue("Tools") + "\\bin";
-			string mohdir = toolsdir + "\\MohRad.exe";
+			string compiler = toolsdir + "\\MohRad.exe";
 			MDKKey.Close();
 
 			string mapstring = moddir + "\\map_source\\" + mapname;
@@ -270,7 +270,7 @@ namespace LightMapper
 
 			Process shellprocess = new Process();
 
-			shellprocess.StartInfo.FileName = mohdir;
+			shellprocess.StartInfo.FileName = compiler;
 			shellprocess.StartInfo.WorkingDirectory = toolsdir;
 			shellprocess.StartInfo.CreateNoWindow = true;
 
