@@ -479,7 +479,7 @@ public class ModConfig : Form
         
 		// Find location of the MDK using the key in HKEY_LOCAL_MACHINE
         RegistryKey mdkInstallKey = Registry.LocalMachine.OpenSubKey(MDKRegistry);
-        String mdkInstallDir = (String)mdkInstallKey.GetValue("ModDir");
+        String mdkModDir = (String)mdkInstallKey.GetValue("ModDir");
         String mdkCurMod = (String)mdkInstallKey.GetValue("CurMod");
         mdkInstallKey.Close();
 
@@ -492,7 +492,7 @@ public class ModConfig : Form
 
         // The mod directory is the registry's ModDir value under My Documents. For example, ModDir
         // "Mods" gives "<My Documents>\Mods".
-        modDir = Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "\\" + mdkInstallDir.ToString();
+        modDir = Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "\\" + mdkModDir.ToString();
         if (!Directory.Exists(modDir))
         {
             MessageBox.Show("No mods exist. You must first create a mod.", "No Mods",MessageBoxButtons.OK);
@@ -523,7 +523,7 @@ public class ModConfig : Form
 					// Moves onto the text node that holds the mod id.
 					reader.Read();
                     // reader.Value always returns String
-                    thisActiveMod.modID = (String)reader.Value;
+                    thisActiveMod.modID = reader.Value;
                     activeMods.Add(thisActiveMod);
                 }
             }
@@ -726,7 +726,7 @@ public class ModConfig : Form
 			return;
 		}
 		// Find related moddesc.xml file in the mod's directory
-		String modID = (String)ModListBox.SelectedItem.ToString();
+		String modID = ModListBox.SelectedItem.ToString();
 		String moddescPathname = modDir + "\\" + modID + "\\moddesc.xml";
 		
 		ModDesc myModDesc = new ModDesc();
@@ -764,7 +764,7 @@ public class ModConfig : Form
 			return;
 		}
 		// Find related moddesc.xml file in the mod's directory
-		String modID = (String)ModListBox.SelectedItem.ToString();
+		String modID = ModListBox.SelectedItem.ToString();
 		String moddescPathname = modDir + "\\" + modID + "\\moddesc.xml";
 		
         // Read over moddesc.xml
