@@ -2,7 +2,7 @@
  * Stand-in for the game engine's file system, the native code that SelectMapName's Module binds
  * (InitGameFileSys, GetGameFileList). The engine itself can't be had; this lists real files from
  * the disk, under a base folder that is the working directory at InitGameFileSys, as the
- * engine's default base path is. Built by 005_SelectMapName into libgamefilesys.so.
+ * engine's default base path is. Built by SelectMapName into libgamefilesys.so.
  */
 #include <dirent.h>
 #include <stdio.h>

@@ -15,8 +15,8 @@ cp "$root/bin/RezTool.exe" "$root/bin/ModConfigure.exe" "$root/bin/SelectMapName
 cp "$root/bin/LightMapper.exe" "$tools/bin/"
 cp "$root/stubs/MakePack" "$tools/bin/MakePack.exe"
 
-game=$(sed -n 's/.*pathToExe + "\\\\\(.*\)";/\1/p' "$root/001_Launcher/src/TestModDialog.cs")
-compiler=$(sed -n 's/.*toolsdir + "\\\\\(.*\)";/\1/p' "$root/003_LightMapper/src/Form1.cs")
+game=$(sed -n 's/.*pathToExe + "\\\\\(.*\)";/\1/p' "$root/Launcher/src/TestModDialog.cs")
+compiler=$(sed -n 's/.*toolsdir + "\\\\\(.*\)";/\1/p' "$root/LightMapper/src/Form1.cs")
 for f in "$tools/ModWizard.exe" "$tools/ModelEditor.exe" "$tools/ScriptEditor.exe" \
 	"$tools/DecalMaterialTool/DecalMaterialTool.exe" "$tools/Radiant/MapEditor.exe" \
 	"$tools/bin/PakTool.exe" "$tools/bin/TexTool.exe" "$tools/bin/$compiler" \
@@ -38,7 +38,7 @@ chmod +x "$tools"/*.exe "$tools"/*/*.exe "$dest"/*/*.exe
 }
 QE4
 
-keys=$(grep -o '"SOFTWARE[^"]*"' "$root/001_Launcher/src/TestModDialog.cs" | tr -d '"' | sed 's/\\\\/\\/g')
+keys=$(grep -o '"SOFTWARE[^"]*"' "$root/Launcher/src/TestModDialog.cs" | tr -d '"' | sed 's/\\\\/\\/g')
 export MDK_KEY=$(echo "$keys" | sed -n 1p) GAME_KEY=$(echo "$keys" | sed -n 2p) TOOLS=$tools GAME=$dest/Game
 csharp -e '
 var mdk = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Environment.GetEnvironmentVariable("MDK_KEY"));
